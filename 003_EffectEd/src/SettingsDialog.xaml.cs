@@ -1,0 +1,59 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using DirectXMetaData;
+
+using HlslCompiler;
+using SlimDX.D3DCompiler;
+
+namespace EffectEd
+{
+    public partial class SettingsDialog : Window
+    {
+        public SettingsDialog()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Must be called before SetSettings, because the compiler control needs the version list
+        /// before it can select values.
+        /// </summary>
+        public void Initialize(CodeAssistance codeAssistance)
+        {
+            compilerSettingsControl1.Initialize(codeAssistance);
+        }
+
+        public void SetSettings(Settings settings)
+        {
+            checkBoxSaveOnClose.IsChecked = settings.AlwaysSaveOnClose;
+            checkBoxShowLineNumbers.IsChecked = settings.ShowLineNumbers;
+
+            compilerSettingsControl1.SetCompilerSettings(settings.DefaultCompilerSettings);
+        }
+
+        /// <summary>
+        /// Returns a new object holding only the fields shown in the dialog. Window size and state
+        /// keep their defaults, so a caller keeping them must copy them across.
+        /// </summary>
+        public Settings GetSettings()
+        {
+            return new Settings
+            {
+                ShowLineNumbers = checkBoxShowLineNumbers.IsChecked.Value,
+                AlwaysSaveOnClose = checkBoxSaveOnClose.IsChecked.Value,
+                DefaultCompilerSettings = compilerSettingsControl1.GetCompilerSettings(),
+            };
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+        }
+    }
+}
