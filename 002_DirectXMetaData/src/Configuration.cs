@@ -50,4 +50,28 @@ namespace DirectXMetaData
 		public List<Function> IntrinsicFunctions { get; set; }
 		public List<Keyword> Keywords { get; set; }
 	}
+
+	public class Profile
+	{
+		[XmlAttribute]
+		public string Name { get; set; }
+		[XmlAttribute]
+		public string CodeAssistanceConfiguration { get; set; }
+	}
+
+	public class Function
+	{
+		[XmlAttribute]
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public string Definition { get; set; }
+	}
+
+	public class Keyword
+	{
+		[XmlAttribute]
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public string Definition { get; set; }
+	}
 }

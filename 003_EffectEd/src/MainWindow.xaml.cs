@@ -19,6 +19,7 @@ using ICSharpCode.AvalonEdit.Highlighting;
 using ICSharpCode.AvalonEdit.Highlighting.Xshd;
 using ICSharpCode.AvalonEdit.Editing;
 using Common;
+using Expression = CodeParser.Expressions.Expression;
 
 namespace EffectEd
 {

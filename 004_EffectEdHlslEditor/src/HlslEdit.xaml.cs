@@ -19,10 +19,12 @@ namespace EffectEd.HlslEditor
         private CompletionWindow _completionWindow;
         public EventHandler TextChanged;
         private bool _showLineNumbers;
+        private LineNumberMargin lineNumberMargin;
 
         public HlslEdit()
         {
             this.InitializeComponent();
+            this.lineNumberMargin = (LineNumberMargin)this.Resources["lineNumberMargin"];
         }
 
         /// <summary>
@@ -30,8 +32,6 @@ namespace EffectEd.HlslEditor
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Setting this first makes the margin visible before it is added to the editor.
-            this.ShowLineNumbers = true;
             this.lineNumberMargin.Opacity = 0.3;
 
             // The margin is declared as a resource, so it only joins the editor's left margins

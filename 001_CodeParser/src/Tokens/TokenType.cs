@@ -162,6 +162,18 @@ namespace CodeParser.Tokens
         /// </summary>
         QuestionMark,  // ?
         /// <summary>
+        /// Member access token.
+        /// </summary>
+        Point,  // .
+        /// <summary>
+        /// Block comment token.
+        /// </summary>
+        CommentBlock,  // /* comment */
+        /// <summary>
+        /// Line comment token.
+        /// </summary>
+        CommentLine,  // // comment
+        /// <summary>
         /// An unsupported token which was not matched by a token parser.
         /// </summary>
         Unsupported  // unknown characters
