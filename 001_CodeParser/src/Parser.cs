@@ -85,6 +85,7 @@ namespace CodeParser
 
             // The struct block parser has no body parsers.
             structParser.CodeBlockParser = structBlockParser;
+            structParser.AnnotationParser = annotationParser;
         }
 
         public ParseResult Parse(string source)

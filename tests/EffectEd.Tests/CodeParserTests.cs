@@ -1,4 +1,6 @@
+using System.Linq;
 using CodeParser;
+using CodeParser.Tokens;
 using Xunit;
 
 namespace EffectEd.Tests
@@ -6,11 +8,12 @@ namespace EffectEd.Tests
     public class CodeParserTests
     {
         private const string Effect =
+            "struct vs_out <int a = 1;> { float4 pos : POSITION; /*struct*/ };\n" +
             "float4 main() : COLOR\n" +
             "{\n" +
-            "    return 0; /*body*/\n" +
+            "    return mul(pos, /*args*/ world); /*body*/\n" +
             "}\n" +
-            "technique10 t\n" +
+            "technique10 t <string name = /*annotation*/ \"t\";>\n" +
             "{\n" +
             "    pass p0\n" +
             "    {\n" +
@@ -28,11 +31,41 @@ namespace EffectEd.Tests
             return string.Join(".", tree.FindExpressionAt(source.IndexOf(marker)).GetHierarchy());
         }
 
+        private static string[] TokenValues(string source, TokenType type)
+        {
+            return new Parser().Parse(source).Tokens.Where(t => t.Type == type).Select(t => t.Value).ToArray();
+        }
+
         [Fact]
         public void HierarchyAtTheCaretNamesTheBlocksAroundIt()
         {
             Assert.Equal("Document.Sequence.Technique.CodeBlock.Pass.CodeBlock", HierarchyAt(Effect, "/*pass*/"));
-            Assert.Equal("Document.Sequence.FunctionDefinition.CodeBlock.TokenChain", HierarchyAt(Effect, " /*body*/"));
+            Assert.Equal("Document.Sequence.FunctionDefinition.CodeBlock", HierarchyAt(Effect, "/*body*/"));
+            Assert.Equal("Document.Sequence.FunctionDefinition.CodeBlock.Sequence.FunctionCall.ArgumentList", HierarchyAt(Effect, "/*args*/"));
+            Assert.Equal("Document.Sequence.Technique.Annotation.TokenChain", HierarchyAt(Effect, "/*annotation*/"));
+            Assert.Equal("Document.Sequence.Struct.CodeBlock", HierarchyAt(Effect, "/*struct*/"));
+        }
+
+        [Fact]
+        public void TokenizerKeepsTheRulesTheTreeRestsOn()
+        {
+            Assert.Equal(new[] { "==", "<=", "+=", "=", "+" }, TokenValues("a == b <= c += d = e + f", TokenType.Operator));
+            Assert.Equal(new[] { "1.0f" }, TokenValues("x = 1.0f;", TokenType.LiteralFloat));
+            Assert.Equal(new[] { "a", "b" }, new Parser().Parse("a /* c */ // d\nb").Tokens.Select(t => t.Value));
+            Assert.Equal(new[] { "\"a\\\"b\"" }, TokenValues("s = \"a\\\"b\";", TokenType.LiteralString));
+            Assert.Equal(new[] { "technique10", "myname" }, TokenValues("Technique10 MyName", TokenType.Identifier));
+        }
+
+        [Theory]
+        [InlineData("a +")]
+        [InlineData("a /")]
+        [InlineData("technique10 t { pass")]
+        [InlineData("struct")]
+        [InlineData("struct s")]
+        [InlineData("struct s <int a = 1;> { float x; };")]
+        public void PartlyTypedSourceYieldsATree(string source)
+        {
+            Assert.NotNull(new Parser().Parse(source).TreeRoot);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace CodeParser.Expressions
             pass.StringIndex = token.Index;
             pass.Add(new SingleToken() { Token = token });
 
-            if (tokens[passIndex].Type == TokenType.Identifier)
+            if (passIndex < tokens.Length && tokens[passIndex].Type == TokenType.Identifier)
             {
                 pass.Identifier = tokens[passIndex++];
                 pass.Add(new SingleToken() { Token = pass.Identifier });
@@ -40,6 +40,8 @@ namespace CodeParser.Expressions
 
             // Returns null, rejecting the pass, unless a code block starts right after the keyword
             // or the name.
+            if (passIndex == tokens.Length)
+                return null;
             pass.CodeBlock = CodeBlockParser.Parse(tokens, passIndex);
 
             if (pass.CodeBlock == null)

@@ -31,7 +31,7 @@ namespace CodeParser.Expressions
 
             // The child SingleToken is added before this check. A rejected struct is simply thrown
             // away.
-            if (tokens[index + 1].Type != TokenType.Identifier)
+            if (index + 1 >= tokens.Length || tokens[index + 1].Type != TokenType.Identifier)
                 return null;
 
             @struct.Identifier = tokens[index + 1];
@@ -39,7 +39,7 @@ namespace CodeParser.Expressions
             @struct.TokenLength = 2;
 
             // see if there is annotations
-            if (tokens[index + 2].Value == "<")
+            if (index + 2 < tokens.Length && tokens[index + 2].Value == "<")
             {
                 @struct.Annotation = AnnotationParser.Parse(tokens, index + 2);
 
