@@ -35,9 +35,7 @@ namespace HlslCompiler
                     throw new Exception("There is no code to compile.");
                 }
 
-                // The entry point is the fixed name "PointSprites", not settings.EntryPoint, so
-                // sources without that function report an error here.
-                ShaderBytecode.Compile(code, "PointSprites", settings.Profile, GetD3D9Flags(settings.ShaderFlags));
+                ShaderBytecode.Compile(code, settings.EntryPoint, settings.Profile, GetD3D9Flags(settings.ShaderFlags));
             }
             catch (Exception compileException)
             {

@@ -14,10 +14,10 @@ namespace HlslCompiler
         /// </summary>
         private const string CompilerSettingsRegex = "<effectEd(?<Content>.*?)/>";
         /// <summary>
-        /// Values may hold only letters, digits, underscores, commas and spaces; an attribute whose
-        /// value holds anything else is silently skipped.
+        /// Values may hold only letters, digits, underscores, dots, commas and spaces; an attribute
+        /// whose value holds anything else is silently skipped.
         /// </summary>
-        private const string AttributeRegex = "(?<Attribute>\\w+)=\"(?<Value>[a-zA-Z0-9_, ]+)\"";
+        private const string AttributeRegex = "(?<Attribute>\\w+)=\"(?<Value>[a-zA-Z0-9_., ]+)\"";
 
         /// <summary>
         /// Replaces the first tag in place, or adds it as a new comment line at the very start when
@@ -109,11 +109,6 @@ namespace HlslCompiler
             if (settings.EffectFlags != EffectFlags.None)
             {
                 sb.AppendFormat(" effectFlags=\"{0}\"", GetEffectFlagsString(settings.EffectFlags));
-            }
-
-            if (!string.IsNullOrWhiteSpace(settings.EntryPoint))
-            {
-                sb.AppendFormat(" entryPoint=\"{0}\"", settings.EntryPoint);
             }
 
             // Direct3D and profile are always written, even when null, which yields an empty
