@@ -44,6 +44,8 @@ namespace EffectEd.Tests
             Assert.Equal("Document.Sequence.FunctionDefinition.CodeBlock.Sequence.FunctionCall.ArgumentList", HierarchyAt(Effect, "/*args*/"));
             Assert.Equal("Document.Sequence.Technique.Annotation.TokenChain", HierarchyAt(Effect, "/*annotation*/"));
             Assert.Equal("Document.Sequence.Struct.CodeBlock", HierarchyAt(Effect, "/*struct*/"));
+            Assert.Equal("Document.Sequence.Technique.CodeBlock.Pass.CodeBlock",
+                HierarchyAt("float4 f(float x);\ntechnique10 t { pass p { /*pass*/ } }", "/*pass*/"));
         }
 
         [Fact]
@@ -52,6 +54,7 @@ namespace EffectEd.Tests
             Assert.Equal(new[] { "==", "<=", "+=", "=", "+" }, TokenValues("a == b <= c += d = e + f", TokenType.Operator));
             Assert.Equal(new[] { "1.0f" }, TokenValues("x = 1.0f;", TokenType.LiteralFloat));
             Assert.Equal(new[] { "a", "b" }, new Parser().Parse("a /* c */ // d\nb").Tokens.Select(t => t.Value));
+            Assert.Equal(new[] { "a", "c" }, new Parser().Parse("a /*/ b */ c").Tokens.Select(t => t.Value));
             Assert.Equal(new[] { "\"a\\\"b\"" }, TokenValues("s = \"a\\\"b\";", TokenType.LiteralString));
             Assert.Equal(new[] { "technique10", "myname" }, TokenValues("Technique10 MyName", TokenType.Identifier));
         }

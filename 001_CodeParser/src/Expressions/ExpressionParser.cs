@@ -107,8 +107,8 @@ namespace CodeParser.Expressions
             {
                 if (tokenChain.Tokens.Count == 1)
                 {
-                    // Unlike the write-out above, this SingleToken gets no TokenLength. The
-                    // sequence total still counts it through tokenChain.TokenLength.
+                    // Unlike the write-out above, TokenLength is not set here: the SingleToken
+                    // constructor makes it 1.
                     sequence.Add(
                             new SingleToken()
                             {

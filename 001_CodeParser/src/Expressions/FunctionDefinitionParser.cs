@@ -37,9 +37,11 @@ namespace CodeParser.Expressions
                 && tokens[index + 1].Type == TokenType.Identifier
                 && tokens[index + 2].Type == TokenType.RoundOpen)
             {
-                // Takes the first opening curly after index, wherever it is, as the function body.
+                // Takes the first opening curly after index as the function body, unless a
+                // semicolon before it ends a prototype.
                 int? startIndex = ParseUtils.FindTokenIndex(tokens, index, TokenType.CurlyOpen);
-                if (startIndex != null)
+                int? semiColonIndex = ParseUtils.FindTokenIndex(tokens, index, TokenType.SemiColon);
+                if (startIndex != null && (semiColonIndex == null || semiColonIndex > startIndex))
                 {
                     var function = new FunctionDefinition()
                     {
@@ -69,8 +71,8 @@ namespace CodeParser.Expressions
                         function.Add(function.CodeBlock);
                     }
 
-                    // Reads the code block's length without a null check, so this throws when the
-                    // block parser returns null.
+                    // CodeBlock is not null here: over its one token, ParseSubExpression gives the
+                    // '{' back as a SingleToken when no block parser matches it.
                     function.TokenLength = (int)startIndex - index + function.CodeBlock.TokenLength;
 
                     Token lastToken = tokens[index + function.TokenLength - 1];

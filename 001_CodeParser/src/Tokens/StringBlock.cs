@@ -44,9 +44,8 @@ namespace CodeParser.Tokens
                 string end = End;
                 int l = source.Length;
 
-                // The search for End begins at index, not after Begin. If End is a prefix of
-                // Begin, the token ends immediately.
-                for (int i = index; i < l; i++)
+                // The search for End begins after Begin, so "/*/" does not close a block comment.
+                for (int i = index + Begin.Length; i < l; i++)
                 {
                     if (source.Matches(i, end))
                     {

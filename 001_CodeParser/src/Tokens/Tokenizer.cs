@@ -45,8 +45,10 @@ namespace CodeParser.Tokens
             {
                 char c = source[index];
 
-                // Only these four whitespace characters are skipped between tokens.
-                if (c == ' ' || c == '\t' || c == '\r' || c == '\n')
+                // Only these four whitespace characters are skipped between tokens. Inside a run
+                // of unmatched characters they join the Unsupported token, whose Index is worked
+                // back from its length.
+                if ((c == ' ' || c == '\t' || c == '\r' || c == '\n') && unsupported.Length == 0)
                 {
                     index++;
                     continue;
