@@ -91,10 +91,14 @@ namespace EffectEd.HlslEditor
             }
 
             this._completionWindow.Show();
-            // Clears the field on close so later key handling does not touch a closed window.
+            // Clears the field on close so later key handling does not touch a closed window. An
+            // older window that closes leaves the field to the newer one.
             this._completionWindow.Closed += (sender, args) =>
                 {
-                    this._completionWindow = null;
+                    if (this._completionWindow == sender)
+                    {
+                        this._completionWindow = null;
+                    }
                 };
 
             this._completionWindow.PreviewTextInput += (sender, args) =>
