@@ -55,10 +55,12 @@ namespace EffectEd
             checkBoxForceSoftwareVertexShader.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.ForceVSSoftwareNoOpt);
             checkBoxNoPreshader.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.NoPreshader);
             // Optimization level 1 has no line here or in GetCompilerSettings, so its checkbox is
-            // neither loaded nor saved.
-            checkBoxOptimizationLevel0.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.OptimizationLevel0);
-            checkBoxOptimizationLevel2.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.OptimizationLevel2);
-            checkBoxOptimizationLevel3.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.OptimizationLevel3);
+            // neither loaded nor saved. Level 2 may be the bits of levels 0 and 3 together, so each
+            // level is compared whole rather than tested bit by bit.
+            var optimizationLevel = settings.ShaderFlags & (ShaderFlags.OptimizationLevel0 | ShaderFlags.OptimizationLevel2 | ShaderFlags.OptimizationLevel3);
+            checkBoxOptimizationLevel0.IsChecked = optimizationLevel == ShaderFlags.OptimizationLevel0;
+            checkBoxOptimizationLevel2.IsChecked = optimizationLevel == ShaderFlags.OptimizationLevel2;
+            checkBoxOptimizationLevel3.IsChecked = optimizationLevel == ShaderFlags.OptimizationLevel3;
             checkBoxPackMatrixColumnMajor.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.PackMatrixColumnMajor);
             checkBoxPackMatrixRowMajor.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.PackMatrixRowMajor);
             checkBoxPartialPrecision.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.PartialPrecision);

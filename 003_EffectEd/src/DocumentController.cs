@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using Microsoft.Win32;
 
 namespace EffectEd
@@ -46,12 +45,22 @@ namespace EffectEd
             if (FileName == null)
                 return SaveAs();
             // Events are paused around the write so the editor's own save is not flagged as an
-            // outside change.
+            // outside change, and resume whether or not the write succeeds.
             _watcher.EnableRaisingEvents = false;
-            File.WriteAllText(FileName, GetContent(), Encoding.ASCII);
-            _watcher.EnableRaisingEvents = true;
-            // Only reached after a successful write; an exception from WriteAllText leaves
-            // Modified set.
+            try
+            {
+                File.WriteAllText(FileName, GetContent());
+            }
+            catch (Exception ex)
+            {
+                // A failed write is shown and leaves Modified set.
+                System.Windows.MessageBox.Show(ex.Message, "Save failed", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                return false;
+            }
+            finally
+            {
+                _watcher.EnableRaisingEvents = true;
+            }
             Modified = false;
             return true;
         }
@@ -146,7 +155,8 @@ namespace EffectEd
 
         private void LoadUnsafe(string fileName)
         {
-            FileName = fileName;
+            // A start argument may name the file relative to the working folder.
+            FileName = Path.GetFullPath(fileName);
             if (ContentSet != null)
             {
                 ContentSet(this, new ContentEventArgs {Content = File.ReadAllText(fileName)});
@@ -177,6 +187,10 @@ namespace EffectEd
             set
             {
                 _currentFileName = value;
+                // The watcher of the file open before stops, so it flags no changes to a file no
+                // longer open.
+                if (_watcher != null)
+                    _watcher.Dispose();
                 if (value != null)
                 {
                     // A new watcher is made for each name assigned, with only last-write changes
