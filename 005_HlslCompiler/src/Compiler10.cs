@@ -43,8 +43,9 @@ namespace HlslCompiler
                 {
                     throw new Exception("There is no code to compile.");
                 }
-                // Only whether this throws matters; settings.EntryPoint is not used on this path.
-                Effect.FromString(Device, code, settings.Profile, settings.ShaderFlags, settings.EffectFlags);
+                // Only whether this throws matters, so the effect built is released at once;
+                // settings.EntryPoint is not used on this path.
+                Effect.FromString(Device, code, settings.Profile, settings.ShaderFlags, settings.EffectFlags).Dispose();
             }
             catch (Exception compileException)
             {

@@ -16,14 +16,22 @@ namespace SlimDX.Direct3D10
         }
     }
 
-    public static class Effect
+    /// <summary>
+    /// An effect built on the device; the stand-in's holds nothing to release.
+    /// </summary>
+    public class Effect : System.IDisposable
     {
         /// <summary>
         /// Throws an exception carrying the compiler's message when the effect source has a fault.
         /// </summary>
-        public static void FromString(Device device, string source, string profile, ShaderFlags shaderFlags, EffectFlags effectFlags)
+        public static Effect FromString(Device device, string source, string profile, ShaderFlags shaderFlags, EffectFlags effectFlags)
         {
             SourceCheck.ThrowOnFault(source, null);
+            return new Effect();
+        }
+
+        public void Dispose()
+        {
         }
     }
 }
