@@ -49,11 +49,11 @@ namespace CodeParser
             var techniqueParser = new TechniqueParser();
             // Separate code block parsers let each context carry its own body parsers: technique
             // blocks accept passes, pass and function blocks do not.
-            var codeblock0 = new CodeBlockParser();
+            var techniqueBlockParser = new CodeBlockParser();
             var functionCallParser = new FunctionCallParser();
             var passParser = new PassParser();
-            var codeblock1 = new CodeBlockParser();
-            var codeblock2 = new CodeBlockParser();
+            var passBlockParser = new CodeBlockParser();
+            var functionBlockParser = new CodeBlockParser();
             var argumentListParser = new ArgumentListParser();
             var functionDefinitionParser = new FunctionDefinitionParser();
             var annotationParser = new AnnotationParser();
@@ -65,15 +65,15 @@ namespace CodeParser
             _language.DocumentParser.Parsers.Add(structParser);
             _language.DocumentParser.Parsers.Add(functionDefinitionParser);
 
-            techniqueParser.CodeBlockParser = codeblock0;
+            techniqueParser.CodeBlockParser = techniqueBlockParser;
             techniqueParser.AnnotationParser = annotationParser;
-            codeblock0.BodyParsers.Add(functionCallParser);
-            codeblock0.BodyParsers.Add(passParser);
+            techniqueBlockParser.BodyParsers.Add(functionCallParser);
+            techniqueBlockParser.BodyParsers.Add(passParser);
 
-            passParser.CodeBlockParser = codeblock1;
-            codeblock1.BodyParsers.Add(functionCallParser);
+            passParser.CodeBlockParser = passBlockParser;
+            passBlockParser.BodyParsers.Add(functionCallParser);
 
-            codeblock2.BodyParsers.Add(functionCallParser);
+            functionBlockParser.BodyParsers.Add(functionCallParser);
 
             functionCallParser.ArgumentListParsers.Add(argumentListParser);
             // Argument lists and function calls refer to each other, so nested calls inside
@@ -81,7 +81,7 @@ namespace CodeParser
             argumentListParser.ArgumentParsers.Add(functionCallParser);
             
             functionDefinitionParser.ArgumentListParsers.Add(argumentListParser);
-            functionDefinitionParser.CodeBlockParsers.Add(codeblock2);
+            functionDefinitionParser.CodeBlockParsers.Add(functionBlockParser);
 
             // The struct block parser has no body parsers.
             structParser.CodeBlockParser = structBlockParser;

@@ -41,7 +41,7 @@ namespace CodeParser.Expressions
             // The limit is inclusive. With no maxLength it is the last token. Otherwise it is
             // index + maxLength - 1, so index 5 with length 3 gives 7.
             int? endLimit = maxLength == null ? 
-                (int?)tokens.Length - 1 : (index + maxLength) - 1;
+                tokens.Length - 1 : (index + maxLength) - 1;
 
             // A sub-parser may use up tokens past endLimit. The loop just stops and TokenLength
             // includes those extra tokens.

@@ -21,8 +21,7 @@ namespace CodeParser.Expressions
                 throw new ArgumentNullException("Tokens");
             }
 
-            var document = (tokens.Length == 0) ? new Document() : (Document) this.Language.DocumentParser.Parse(tokens, 0);
-            return document;
+            return (tokens.Length == 0) ? new Document() : (Document) this.Language.DocumentParser.Parse(tokens, 0);
         }
     }
 }
