@@ -70,8 +70,5 @@ namespace HlslCompiler
                     throw new ArgumentException(string.Format("Direct3D version {0} is not supported.", settings.Direct3D));
             }
         }
-        public Compiler()
-        {
-        }
     }
 }

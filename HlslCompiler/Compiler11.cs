@@ -27,8 +27,5 @@ namespace HlslCompiler
             // An empty message string yields an empty list rather than null.
             return FeedbackParser.Parse(messages);
         }
-        public Compiler11()
-        {
-        }
     }
 }

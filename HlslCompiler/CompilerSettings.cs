@@ -29,8 +29,5 @@ namespace HlslCompiler
 
             return clone;
         }
-        public CompilerSettings()
-        {
-        }
     }
 }

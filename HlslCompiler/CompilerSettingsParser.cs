@@ -37,7 +37,7 @@ namespace HlslCompiler
             {
                 // The "// " prefix keeps the inserted tag inside a comment so the shader still
                 // compiles.
-                return source.Insert(0, string.Format("// {0}\r\n", FormatCompilerSettings(compilerSettings)));
+                return source.Insert(0, string.Format("// {0}\r\n", compilerSettingsString));
             }
         }
 
@@ -60,10 +60,10 @@ namespace HlslCompiler
                 var attributeRegex = new Regex(AttributeRegex, RegexOptions.IgnoreCase);
                 var collection = attributeRegex.Matches(match.Groups["Content"].Value);
                 var settings = new CompilerSettings();
-                foreach (Match xmlAttrbute in collection)
+                foreach (Match xmlAttribute in collection)
                 {
-                    string attribute = xmlAttrbute.Groups["Attribute"].Value;
-                    string value = xmlAttrbute.Groups["Value"].Value;
+                    string attribute = xmlAttribute.Groups["Attribute"].Value;
+                    string value = xmlAttribute.Groups["Value"].Value;
                     // Attribute names match case-insensitively; unknown attributes are ignored and
                     // a repeated one overwrites the earlier value.
                     switch (attribute.ToLower())
@@ -120,14 +120,12 @@ namespace HlslCompiler
         {
             // Enum.ToString writes combined flags as "A, B", which the flag parsers split back on
             // commas.
-            string s = effectFlags.ToString();
-            return s;
+            return effectFlags.ToString();
         }
         
         private static string GetShaderFlagsString(ShaderFlags shaderFlags)
         {
-            string s = shaderFlags.ToString();
-            return s;
+            return shaderFlags.ToString();
         }
         
         /// <summary>
@@ -202,9 +200,6 @@ namespace HlslCompiler
             }
 
             return flags;
-        }
-        public CompilerSettingsParser()
-        {
         }
     }
 }
