@@ -42,11 +42,10 @@ namespace EffectEd.CodeCompletion
              // The filter segment is taken from the tokens before the tree lookup, and its text
              // becomes the prefix filter.
              var segment = GetFilterSegment(result.Tokens, position);
-            var candidates = new CodeCompletionSettings {
-                CompletionData = GetCodeCompletionForExpression(((Expression)result.TreeRoot).FindExpressionAt(position), codeAssistanceConfiguration, source.Substring(segment.Offset, segment.Length)),
+            return new CodeCompletionSettings {
+                CompletionData = GetCodeCompletionForExpression(result.TreeRoot.FindExpressionAt(position), codeAssistanceConfiguration, source.Substring(segment.Offset, segment.Length)),
                 IdentifierSegment = segment
             };
-            return candidates;
         }
 
         private ISegment GetFilterSegment(IList<Token> tokens, int position)
@@ -106,13 +105,12 @@ namespace EffectEd.CodeCompletion
         private IEnumerable<ICompletionData> GetKeywordCompletionData(IEnumerable<Keyword> keywords)
         {
             // Definitions use '|' as a line separator; it becomes a newline in the tooltip.
-            return keywords.Select(keyword => new KeywordCompletionData(keyword.Name, string.Format("{0}\n\n{1}", keyword.Description, keyword.Definition.Replace("|", "\n")))).Cast<ICompletionData>();
+            return keywords.Select(keyword => new KeywordCompletionData(keyword.Name, string.Format("{0}\n\n{1}", keyword.Description, keyword.Definition.Replace("|", "\n"))));
         }
 
         private IEnumerable<ICompletionData> GetFunctionCompletionData(IEnumerable<Function> intrinsicFunctions)
         {
-            return intrinsicFunctions.Select(function => new FunctionCompletionData(function.Name, string.Format("{0}\n\n{1}", function.Description, function.Definition.Replace("|", "\n"))))
-                .Cast<ICompletionData>();
+            return intrinsicFunctions.Select(function => new FunctionCompletionData(function.Name, string.Format("{0}\n\n{1}", function.Description, function.Definition.Replace("|", "\n"))));
         }
 
         private List<DirectXMetaData.Context> GetMatches(IList<string> currentContext, Configuration codeAssistanceConfiguration)
