@@ -82,12 +82,12 @@ namespace EffectEd
             return name;
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void buttonOk_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = true;
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void buttonCancel_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
         }

@@ -25,16 +25,16 @@ namespace EffectEd
 
         /// <summary>
         /// Must run before SetCompilerSettings and before any selection change, because
-        /// comboBox1_SelectionChanged reads _codeAssistance.
+        /// comboBoxDirect3D_SelectionChanged reads _codeAssistance.
         /// </summary>
         public void Initialize(CodeAssistance codeAssistance)
         {
             _codeAssistance = codeAssistance;
 
-            comboBox1.DisplayMemberPath = "Version";
-            comboBox1.SelectedValuePath = "Version";
+            comboBoxDirect3D.DisplayMemberPath = "Version";
+            comboBoxDirect3D.SelectedValuePath = "Version";
 
-            comboBox1.ItemsSource = _codeAssistance.Versions;
+            comboBoxDirect3D.ItemsSource = _codeAssistance.Versions;
         }
 
         public void SetCompilerSettings(HlslCompiler.CompilerSettings settings)
@@ -43,9 +43,9 @@ namespace EffectEd
             // and selects its first entry. Only then can the saved profile be matched, so these
             // two lines must stay in this order. An unknown profile name leaves that first entry
             // selected.
-            comboBox1.SelectedValue = settings.Direct3D;
-            comboBox2.SelectedValue = settings.Profile;
-            textBox1.Text = settings.EntryPoint;
+            comboBoxDirect3D.SelectedValue = settings.Direct3D;
+            comboBoxProfile.SelectedValue = settings.Profile;
+            textBoxEntryPoint.Text = settings.EntryPoint;
             checkBoxAvoidFlowControl.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.AvoidFlowControl);
             checkBoxDebug.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.Debug);
             checkBoxEnableBackwardsCompatibility.IsChecked = settings.ShaderFlags.HasFlag(ShaderFlags.EnableBackwardsCompatibility);
@@ -82,13 +82,13 @@ namespace EffectEd
         {
             var settings = new HlslCompiler.CompilerSettings();
 
-            settings.Direct3D = (comboBox1.SelectedItem as DirectX).Version;
-            settings.Profile = (comboBox2.SelectedItem as Profile).Name;
-            settings.EntryPoint = textBox1.Text;
+            settings.Direct3D = (comboBoxDirect3D.SelectedItem as DirectX).Version;
+            settings.Profile = (comboBoxProfile.SelectedItem as Profile).Name;
+            settings.EntryPoint = textBoxEntryPoint.Text;
 
             // Flags are cleared and then rebuilt only from the checkboxes, so flags without a
             // checkbox are dropped.
-            settings.ShaderFlags = 0;
+            settings.ShaderFlags = ShaderFlags.None;
 
             if (checkBoxAvoidFlowControl.IsChecked.Value)
                 settings.ShaderFlags |= ShaderFlags.AvoidFlowControl;
@@ -127,7 +127,7 @@ namespace EffectEd
             if (checkBoxWarningsAreErrors.IsChecked.Value)
                 settings.ShaderFlags |= ShaderFlags.WarningsAreErrors;
 
-            settings.EffectFlags = 0;
+            settings.EffectFlags = EffectFlags.None;
 
             if (checkBoxAllowSlowOperations.IsChecked.Value)
                 settings.EffectFlags |= EffectFlags.AllowSlowOperations;
@@ -139,18 +139,18 @@ namespace EffectEd
             return settings;
         }
 
-        private void comboBox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void comboBoxDirect3D_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            comboBox2.DisplayMemberPath = "Name";
-            comboBox2.SelectedValuePath = "Name";
+            comboBoxProfile.DisplayMemberPath = "Name";
+            comboBoxProfile.SelectedValuePath = "Name";
             
             // Single() requires exactly one entry per Direct3D version. A duplicate or missing
             // version throws. Profiles are sorted by name, so index 0 is the alphabetically first
             // one.
-            comboBox2.ItemsSource = (from v in _codeAssistance.Versions
-                                     where v.Version == (comboBox1.SelectedItem as DirectX).Version
-                                     select v).Single().CompileProfiles.OrderBy(p => p.Name);
-            comboBox2.SelectedIndex = 0;
+            comboBoxProfile.ItemsSource = (from v in _codeAssistance.Versions
+                                           where v.Version == (comboBoxDirect3D.SelectedItem as DirectX).Version
+                                           select v).Single().CompileProfiles.OrderBy(p => p.Name);
+            comboBoxProfile.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace EffectEd
         /// from what will actually be stored, which clears level 1 and any box that has no flag
         /// mapping.
         /// </summary>
-        private void checkBoxAvoidFlowControl_Click(object sender, RoutedEventArgs e)
+        private void buttonRefresh_Click(object sender, RoutedEventArgs e)
         {
             SetCompilerSettings(GetCompilerSettings());
         }

@@ -13,23 +13,23 @@ namespace EffectEd
 
         public void Initialize(CodeAssistance codeAssistance)
         {
-            compilerSettingsControl1.Initialize(codeAssistance);
+            compilerSettingsControl.Initialize(codeAssistance);
         }
 
         public void SetCompilerSettings (CompilerSettings compilerSettings)
         {
-            compilerSettingsControl1.SetCompilerSettings (compilerSettings);
+            compilerSettingsControl.SetCompilerSettings (compilerSettings);
         }
 
         public CompilerSettings GetCompilerSettings ()
         {
-            return compilerSettingsControl1.GetCompilerSettings ();
+            return compilerSettingsControl.GetCompilerSettings ();
         }
 
 		/// <summary>
 		/// Setting DialogResult closes the window and makes ShowDialog return true.
 		/// </summary>
-		private void Button_Click (object sender, RoutedEventArgs e)
+		private void buttonOk_Click (object sender, RoutedEventArgs e)
 		{
 			DialogResult = true;
 		}
@@ -37,7 +37,7 @@ namespace EffectEd
 		/// <summary>
 		/// Returns false from ShowDialog for an explicit Cancel click.
 		/// </summary>
-		private void Button_Click_1 (object sender, RoutedEventArgs e)
+		private void buttonCancel_Click (object sender, RoutedEventArgs e)
 		{
 			DialogResult = false;
 		}

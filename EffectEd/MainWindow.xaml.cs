@@ -19,7 +19,6 @@ using ICSharpCode.AvalonEdit.Highlighting;
 using ICSharpCode.AvalonEdit.Highlighting.Xshd;
 using ICSharpCode.AvalonEdit.Editing;
 using Common;
-using Expression = CodeParser.Expressions.Expression;
 
 namespace EffectEd
 {
@@ -425,7 +424,7 @@ namespace EffectEd
             }
         }
 
-        private void MenuItem_Click(object sender, RoutedEventArgs e)
+        private void MenuItemAbout_Click(object sender, RoutedEventArgs e)
         {
 
             MessageBox.Show(string.Format(
@@ -439,12 +438,12 @@ namespace EffectEd
             _documentController.SaveAs();
         }
 
-        private void MenuItem_Click_1(object sender, RoutedEventArgs e)
+        private void MenuItemExit_Click(object sender, RoutedEventArgs e)
         {
             Close();
         }
 
-        private void MenuItem_Click_2(object sender, RoutedEventArgs e)
+        private void MenuItemSettings_Click(object sender, RoutedEventArgs e)
         {
             var dialog = new SettingsDialog();
             dialog.Initialize(_codeAssistance);
@@ -461,7 +460,7 @@ namespace EffectEd
             SavableObject<Settings>.Save(DataFiles.GetAbsolutePath("settings.xml"), _settings);
         }
 
-        private void MenuItem_Click_3(object sender, RoutedEventArgs e)
+        private void ButtonCompilerSettings_Click(object sender, RoutedEventArgs e)
         {
             ShowFileCompilerSettings();
         }
@@ -490,12 +489,12 @@ namespace EffectEd
             }
         }
 
-        private void CommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
+        private void SaveCommandBinding_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             _documentController.Save();
         }
 
-        private void CommandBinding_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        private void SaveCommandBinding_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = true;
         }
@@ -524,22 +523,22 @@ namespace EffectEd
             e.CanExecute = true;
         }
 
-        private void MenuItem_Click_4(object sender, RoutedEventArgs e)
+        private void MenuItemFind_Click(object sender, RoutedEventArgs e)
         {
             OpenFindWindow();
         }
 
-        private void MenuItem_Click_5(object sender, RoutedEventArgs e)
+        private void MenuItemUndo_Click(object sender, RoutedEventArgs e)
         {
             hlslEdit.TextEditor.Undo();
         }
 
-        private void MenuItem_Click_6(object sender, RoutedEventArgs e)
+        private void MenuItemRedo_Click(object sender, RoutedEventArgs e)
         {
             hlslEdit.TextEditor.Redo();
         }
 
-        private void MenuItem_Click_7(object sender, RoutedEventArgs e)
+        private void MenuItemShowContext_Click(object sender, RoutedEventArgs e)
         {
             MessageBox.Show(string.Format(
             "The cursors current hierarchical position in the expression tree is: \n\n" +
@@ -559,7 +558,7 @@ namespace EffectEd
         private string GetUserFriendlyHierarchy()
         {
             var tree = new Parser().Parse(hlslEdit.Text);
-            var exp = ((Expression)tree.TreeRoot).FindExpressionAt(hlslEdit.TextEditor.CaretOffset);
+            var exp = tree.TreeRoot.FindExpressionAt(hlslEdit.TextEditor.CaretOffset);
             var hierarchy = exp.GetHierarchy();
             hierarchy.Remove("SingleToken");
             while (hierarchy.Contains("Sequence")) hierarchy.Remove("Sequence");
@@ -568,12 +567,12 @@ namespace EffectEd
             return string.Join(".", hierarchy);
         }
 
-        private void MenuItem_Click_8(object sender, RoutedEventArgs e)
+        private void MenuItemCompile_Click(object sender, RoutedEventArgs e)
         {
             Compile();
         }
 
-        private void MenuItem_Click_9(object sender, RoutedEventArgs e)
+        private void MenuItemCompilerSettings_Click(object sender, RoutedEventArgs e)
         {
             ShowFileCompilerSettings();
         }

@@ -22,7 +22,7 @@ namespace EffectEd
         /// Case is ignored by lowering both strings; the search starts at the caret, so repeated
         /// presses move forward and stop finding once the last match is passed.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void buttonFindNext_Click(object sender, RoutedEventArgs e)
         {
             int foundPosition = Editor.Text.ToLower().IndexOf(textBoxSearch.Text.ToLower(), Editor.TextArea.Caret.Offset, StringComparison.InvariantCulture);
 
@@ -46,7 +46,7 @@ namespace EffectEd
             if(e.Key == Key.Return)
             {
                 // Enter in the search box behaves like pressing Find next.
-                Button_Click(sender, new RoutedEventArgs());
+                buttonFindNext_Click(sender, new RoutedEventArgs());
             }
         }
     }

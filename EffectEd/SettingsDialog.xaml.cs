@@ -21,7 +21,7 @@ namespace EffectEd
         /// </summary>
         public void Initialize(CodeAssistance codeAssistance)
         {
-            compilerSettingsControl1.Initialize(codeAssistance);
+            compilerSettingsControl.Initialize(codeAssistance);
         }
 
         public void SetSettings(Settings settings)
@@ -29,7 +29,7 @@ namespace EffectEd
             checkBoxSaveOnClose.IsChecked = settings.AlwaysSaveOnClose;
             checkBoxShowLineNumbers.IsChecked = settings.ShowLineNumbers;
 
-            compilerSettingsControl1.SetCompilerSettings(settings.DefaultCompilerSettings);
+            compilerSettingsControl.SetCompilerSettings(settings.DefaultCompilerSettings);
         }
 
         /// <summary>
@@ -42,16 +42,16 @@ namespace EffectEd
             {
                 ShowLineNumbers = checkBoxShowLineNumbers.IsChecked.Value,
                 AlwaysSaveOnClose = checkBoxSaveOnClose.IsChecked.Value,
-                DefaultCompilerSettings = compilerSettingsControl1.GetCompilerSettings(),
+                DefaultCompilerSettings = compilerSettingsControl.GetCompilerSettings(),
             };
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void buttonOk_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = true;
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void buttonCancel_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
         }
